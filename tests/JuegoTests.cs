@@ -71,34 +71,23 @@ public class JuegoTests
         Assert.Equal(cuantas, Atributos(definiciones).Count(d => d != ""));
     }
 
-    [Fact]
-    public void ElNivelUnoEmpiezaConUnaPalabraDeCuatroLetras()
+    [Theory]
+    [InlineData(0, 4, -140)]
+    [InlineData(1, 5, -215)]
+    public void CadaNivelEmpiezaConUnaPalabraDeSuLargo(int nivel, int largo, float x)
     {
-        Tablero tablero = Empezar(0);
+        Tablero tablero = Empezar(nivel);
         GameScript juego = tablero.juego;
 
-        Assert.Equal(4, juego.Palabra.Length);
+        Assert.Equal(largo, juego.Palabra.Length);
         Assert.Equal(Pista(juego.Palabra), juego.GetComponent<Text>().text);
-        Assert.Equal(juego.Palabra.OrderBy(c => c), Enumerable.Range(0, 4).Select(i => Letra(Boton(tablero, i))[0]).OrderBy(c => c));
-        Assert.False(juego.Nivel2Boton.activeSelf);
-        Assert.Equal("____", Respuesta(tablero));
+        Assert.Equal(juego.Palabra.OrderBy(c => c), Enumerable.Range(0, largo).Select(i => Letra(Boton(tablero, i))[0]).OrderBy(c => c));
+        Assert.Equal(largo == 5, juego.Nivel2Boton.activeSelf);
+        Assert.Equal(new string('_', largo), Respuesta(tablero));
+        Assert.Equal(x, juego.transform.GetChild(0).localPosition.x);
         Assert.Equal("00", juego.rachaText.text);
         Assert.Equal(20f, tablero.reloj.timeLeft);
-        Assert.Equal("Nivel: 0", GoogleAnalytics.instance.lastScreen);
-    }
-
-    [Fact]
-    public void ElNivelDosMuestraLaQuintaLetraYSuCasilla()
-    {
-        Tablero tablero = Empezar(1);
-        GameScript juego = tablero.juego;
-
-        Assert.Equal(5, juego.Palabra.Length);
-        Assert.Equal(Pista(juego.Palabra), juego.GetComponent<Text>().text);
-        Assert.Equal(juego.Palabra.OrderBy(c => c), Enumerable.Range(0, 5).Select(i => Letra(Boton(tablero, i))[0]).OrderBy(c => c));
-        Assert.True(juego.Nivel2Boton.activeSelf);
-        Assert.Equal("_____", Respuesta(tablero));
-        Assert.Equal(-215, juego.transform.GetChild(0).localPosition.x);
+        Assert.Equal("Nivel: " + nivel, GoogleAnalytics.instance.lastScreen);
     }
 
     [Fact]
