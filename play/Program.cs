@@ -26,9 +26,11 @@ while (!lineas.IsCompleted)
     Engine.Frame((float)cuadro.Elapsed.TotalSeconds);
     cuadro.Restart();
     string pantalla = tablero.Pantalla();
-    string segundos = tablero.reloj.GetComponent<Text>().text;
     if (pantalla != anterior)
+    {
+        string segundos = tablero.reloj.GetComponent<Text>().text;
         Console.WriteLine($"\n{pantalla}" + (segundos == "" ? "" : "\nTiempo: " + segundos));
+    }
     anterior = pantalla;
 }
 

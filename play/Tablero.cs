@@ -83,6 +83,11 @@ public class Tablero
         return boton;
     }
 
+    // Botón de la letra I, hijo 5 + I del tablero
+    public Transform Boton(int i) => juego.transform.GetChild(5 + i);
+
+    bool EnInicio => inicio.GetComponent<CanvasRenderer>().GetAlpha() == 1;
+
     static bool Activo(Transform boton) => boton.gameObject.activeInHierarchy && boton.GetComponent<Button>().interactable;
 
     public void Nivel(float valor) => juego.sliderNivel.value = valor;
@@ -96,7 +101,7 @@ public class Tablero
             juego.gameObject.SetActive(true);
             juego.EndGame();
         }
-        else if (inicio.GetComponent<CanvasRenderer>().GetAlpha() == 1)
+        else if (EnInicio)
             juego.QuitarHudPlay(inicio);
         else
             return; // el botón no está en pantalla
@@ -105,9 +110,8 @@ public class Tablero
 
     public void Letra(int i)
     {
-        Transform boton = juego.transform.GetChild(5 + i);
-        if (Activo(boton))
-            juego.PressButton(boton.gameObject);
+        if (Activo(Boton(i)))
+            juego.PressButton(Boton(i).gameObject);
     }
 
     public void Quitar(int i)
@@ -120,7 +124,7 @@ public class Tablero
     public string Pantalla()
     {
         StringBuilder pantalla = new StringBuilder();
-        if (inicio.GetComponent<CanvasRenderer>().GetAlpha() == 1)
+        if (EnInicio)
             return $"Nivel {juego.sliderNivel.value + 1} ('nivel 0' o 'nivel 1'). Escribe 'jugar'.";
         if (juego.gameObject.activeInHierarchy)
         {
@@ -128,7 +132,7 @@ public class Tablero
             pantalla.Append("Letras:");
             for (int i = 0; i < 5; i++)
             {
-                Transform boton = juego.transform.GetChild(5 + i);
+                Transform boton = Boton(i);
                 string letra = boton.GetChild(0).GetComponent<Text>().text;
                 if (boton.gameObject.activeSelf)
                     pantalla.Append(boton.GetComponent<CanvasRenderer>().GetAlpha() == 1 ? $"  {i}:{letra}" : $"  {i}:({letra})");

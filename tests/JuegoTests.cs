@@ -42,8 +42,6 @@ public class JuegoTests
         return tablero;
     }
 
-    static Transform Boton(Tablero tablero, int i) => tablero.juego.transform.GetChild(5 + i);
-
     static string Letra(Transform boton) => boton.GetChild(0).GetComponent<Text>().text;
 
     static float Alfa(Transform objeto) => objeto.GetComponent<CanvasRenderer>().GetAlpha();
@@ -52,8 +50,8 @@ public class JuegoTests
     static void Formar(Tablero tablero, string palabra)
     {
         foreach (char letra in palabra)
-            tablero.Letra(Enumerable.Range(0, 5).First(i => Boton(tablero, i).gameObject.activeSelf
-                && Alfa(Boton(tablero, i)) == 1 && Letra(Boton(tablero, i)) == letra.ToString()));
+            tablero.Letra(Enumerable.Range(0, 5).First(i => tablero.Boton(i).gameObject.activeSelf
+                && Alfa(tablero.Boton(i)) == 1 && Letra(tablero.Boton(i)) == letra.ToString()));
     }
 
     static string Respuesta(Tablero tablero) =>
@@ -81,7 +79,7 @@ public class JuegoTests
 
         Assert.Equal(largo, juego.Palabra.Length);
         Assert.Equal(Pista(juego.Palabra), juego.GetComponent<Text>().text);
-        Assert.Equal(juego.Palabra.OrderBy(c => c), Enumerable.Range(0, largo).Select(i => Letra(Boton(tablero, i))[0]).OrderBy(c => c));
+        Assert.Equal(juego.Palabra.OrderBy(c => c), Enumerable.Range(0, largo).Select(i => Letra(tablero.Boton(i))[0]).OrderBy(c => c));
         Assert.Equal(largo == 5, juego.Nivel2Boton.activeSelf);
         Assert.Equal(new string('_', largo), Respuesta(tablero));
         Assert.Equal(x, juego.transform.GetChild(0).localPosition.x);
@@ -99,8 +97,8 @@ public class JuegoTests
         tablero.Letra(2);
         tablero.Letra(0);
 
-        Assert.Equal(Letra(Boton(tablero, 2)) + Letra(Boton(tablero, 0)) + "__", Respuesta(tablero));
-        Assert.Equal(0.2f, Alfa(Boton(tablero, 2)));
+        Assert.Equal(Letra(tablero.Boton(2)) + Letra(tablero.Boton(0)) + "__", Respuesta(tablero));
+        Assert.Equal(0.2f, Alfa(tablero.Boton(2)));
         Assert.False(tablero.juego.transform.GetChild(2).gameObject.activeSelf);
         Assert.Equal(vibraciones + 2, Vibration.times);
     }
@@ -113,14 +111,14 @@ public class JuegoTests
         tablero.Letra(1);
 
         tablero.Letra(0);
-        Assert.Equal("_" + Letra(Boton(tablero, 1)) + "__", Respuesta(tablero));
-        Assert.Equal(1, Alfa(Boton(tablero, 0)));
+        Assert.Equal("_" + Letra(tablero.Boton(1)) + "__", Respuesta(tablero));
+        Assert.Equal(1, Alfa(tablero.Boton(0)));
 
         tablero.Quitar(1);
         tablero.Quitar(2);
         Assert.Equal("____", Respuesta(tablero));
         Assert.Equal("0000", tablero.juego.Respuesta);
-        Assert.True(Enumerable.Range(0, 4).All(i => Alfa(Boton(tablero, i)) == 1 && tablero.juego.transform.GetChild(i).gameObject.activeSelf));
+        Assert.True(Enumerable.Range(0, 4).All(i => Alfa(tablero.Boton(i)) == 1 && tablero.juego.transform.GetChild(i).gameObject.activeSelf));
     }
 
     [Theory]
@@ -156,7 +154,7 @@ public class JuegoTests
 
         Avanzar(0.4f);
         Assert.Equal("____", Respuesta(tablero));
-        Assert.True(Enumerable.Range(0, 4).All(i => Alfa(Boton(tablero, i)) == 1));
+        Assert.True(Enumerable.Range(0, 4).All(i => Alfa(tablero.Boton(i)) == 1));
         Assert.Equal(palabra, tablero.juego.Palabra);
         Assert.Equal("00", tablero.juego.rachaText.text);
     }
@@ -173,7 +171,7 @@ public class JuegoTests
         Avanzar(tablero.reloj.timeLeft + 0.2f);
         Assert.Equal("¡TIEMPO!", tablero.juego.alerta.GetComponent<Text>().text);
         Assert.Equal(tablero.juego.Palabra, Respuesta(tablero));
-        Assert.False(Boton(tablero, 0).GetComponent<Button>().interactable);
+        Assert.False(tablero.Boton(0).GetComponent<Button>().interactable);
         Assert.Equal(mejor, PlayerPrefs.GetInt("PuntosMaximos"));
         Assert.Equal(1, Social.Active.scores["LEADERBOARD_ID_NIVEL1"]);
 
@@ -197,8 +195,8 @@ public class JuegoTests
         Assert.True(tablero.juego.gameObject.activeSelf);
         Assert.Equal("00", tablero.juego.rachaText.text);
         Assert.Equal(20f, tablero.reloj.timeLeft);
-        Assert.True(Enumerable.Range(0, 4).All(i => Boton(tablero, i).GetComponent<Button>().interactable));
-        Assert.Equal(.57f, Boton(tablero, 0).GetChild(2).localScale.x);
+        Assert.True(Enumerable.Range(0, 4).All(i => tablero.Boton(i).GetComponent<Button>().interactable));
+        Assert.Equal(.57f, tablero.Boton(0).GetChild(2).localScale.x);
         Assert.Equal(Pista(tablero.juego.Palabra), tablero.juego.GetComponent<Text>().text);
     }
 }
