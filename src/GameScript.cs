@@ -192,7 +192,7 @@ public class GameScript : MonoBehaviour
                     {
                         // turno alternates draws between the lower and upper part of the attribute
                         // list. Random.Range with ints excludes the upper bound, so level 1 draws
-                        // 0–109 and then 111–222.
+                        // 0–109 and then 110–222.
                         if (turno == true)
                         {
                             index = UnityEngine.Random.Range(0, 110);
@@ -200,7 +200,7 @@ public class GameScript : MonoBehaviour
                         }
                         else
                         {
-                            index = UnityEngine.Random.Range(111, 223);
+                            index = UnityEngine.Random.Range(110, 223);
                             turno = true;
                         }
                         // Takes the index-th attribute of the current element by position, not by
@@ -380,12 +380,34 @@ public class GameScript : MonoBehaviour
 			// The tag also indexes the paired child 0–4, which stays hidden while its letter is
 			// placed.
 			transform.GetChild (int.Parse (Letra.tag)).gameObject.SetActive (false);
+			//Selecciona uno de los espacios para llenarlo, le da prioridad al primero, guarda la referencia del botón
+			if(letraRespuesta0 == 6)
+			{
+				// Slots fill in the same first-free order as ResolverLetra, so slot i holds a tag
+				// exactly while Respuesta[i] is not "0". Both clearing paths reset the two
+				// together to keep that true.
+				letraRespuesta0 = int.Parse(Letra.tag);
+			}
+			else if(letraRespuesta1 == 6)
+			{
+				letraRespuesta1 = int.Parse(Letra.tag);
+			}
+			else if(letraRespuesta2 == 6)
+			{
+				letraRespuesta2 = int.Parse(Letra.tag);
+			}
+			else if(letraRespuesta3 == 6)
+			{
+				letraRespuesta3 = int.Parse(Letra.tag);
+			}else if(letraRespuesta4 == 6)
+			{
+				letraRespuesta4 = int.Parse(Letra.tag);
+			}
 			//valida respuesta
 			if (NIVEL == 1)
 			{
-                // Runs after ResolverLetra has placed the letter, so the last tap completes the
-                // word here. Returning early leaves that slot unrecorded, but both timers end in a
-                // full reset of every slot.
+                // Runs after ResolverLetra has placed the letter and its slot is recorded, so the
+                // last tap completes the word here.
                 if (Respuesta.Length == 4)
                 {
                     if (Respuesta[0].ToString() != "0")
@@ -462,31 +484,6 @@ public class GameScript : MonoBehaviour
                 }
 			}
 
-
-			//Selecciona uno de los espacios para llenarlo, le da prioridad al primero, guarda la referencia del botón
-			if(letraRespuesta0 == 6)
-			{
-				// Slots fill in the same first-free order as ResolverLetra, so slot i holds a tag
-				// exactly while Respuesta[i] is not "0". Both clearing paths reset the two
-				// together to keep that true.
-				letraRespuesta0 = int.Parse(Letra.tag);
-			}
-			else if(letraRespuesta1 == 6)
-			{
-				letraRespuesta1 = int.Parse(Letra.tag);
-			}
-			else if(letraRespuesta2 == 6)
-			{
-				letraRespuesta2 = int.Parse(Letra.tag);
-			}
-			else if(letraRespuesta3 == 6)
-			{
-				letraRespuesta3 = int.Parse(Letra.tag);
-			}else if(letraRespuesta4 == 6)
-			{
-				letraRespuesta4 = int.Parse(Letra.tag);
-			}
-            
 
 		} else {
 			//La letra fue borrada por ende, botará la letra de la posición que la contiene
