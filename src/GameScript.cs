@@ -183,7 +183,7 @@ public class GameScript : MonoBehaviour
 		// A fresh reader rescans from the top on every call, because the previous one has already
 		// been advanced past the Palabras element.
 		reader = new XmlTextReader (new StringReader(txtAsset.text)); // inicia el reader desde el inicio
-		if ((txtAsset != null)) {
+		if (txtAsset != null) {
 			while (reader.Read ()) {
                 if (NIVEL == 1)
                 {
@@ -265,15 +265,15 @@ public class GameScript : MonoBehaviour
             // Entries start at 0 and each one is redrawn until it differs from every earlier one,
             // so the result is a permutation. Example: Lista[0]=2 keeps Lista[1]=0; Lista[2]
             // starts at 0, collides, and is redrawn until it lands on 1 or 3.
-            while (Lista[0] == (Lista[1]))
+            while (Lista[0] == Lista[1])
             {
                 Lista[1] = UnityEngine.Random.Range(0, 4);
             }
-            while (Lista[0] == (Lista[2]) || Lista[1] == (Lista[2]))
+            while (Lista[0] == Lista[2] || Lista[1] == Lista[2])
             {
                 Lista[2] = UnityEngine.Random.Range(0, 4);
             }
-            while (Lista[0] == (Lista[3]) || Lista[1] == (Lista[3]) || Lista[2] == (Lista[3]))
+            while (Lista[0] == Lista[3] || Lista[1] == Lista[3] || Lista[2] == Lista[3])
             {
                 Lista[3] = UnityEngine.Random.Range(0, 4);
             }
@@ -282,19 +282,19 @@ public class GameScript : MonoBehaviour
         {
             Lista = new int[5];
             Lista[0] = UnityEngine.Random.Range(0, 5);
-            while (Lista[0] == (Lista[1]))
+            while (Lista[0] == Lista[1])
             {
                 Lista[1] = UnityEngine.Random.Range(0, 5);
             }
-            while (Lista[0] == (Lista[2]) || Lista[1] == (Lista[2]))
+            while (Lista[0] == Lista[2] || Lista[1] == Lista[2])
             {
                 Lista[2] = UnityEngine.Random.Range(0, 5);
             }
-            while (Lista[0] == (Lista[3]) || Lista[1] == (Lista[3]) || Lista[2] == (Lista[3]))
+            while (Lista[0] == Lista[3] || Lista[1] == Lista[3] || Lista[2] == Lista[3])
             {
                 Lista[3] = UnityEngine.Random.Range(0, 5);
             }
-            while (Lista[0] == (Lista[4]) || Lista[1] == (Lista[4]) || Lista[2] == (Lista[4]) || Lista[3] == (Lista[4]))
+            while (Lista[0] == Lista[4] || Lista[1] == Lista[4] || Lista[2] == Lista[4] || Lista[3] == Lista[4])
             {
                 Lista[4] = UnityEngine.Random.Range(0, 5);
             }
@@ -333,7 +333,7 @@ public class GameScript : MonoBehaviour
 	}
     void NewDescriptions(int index)
     {
-        if ((txtAsset != null))
+        if (txtAsset != null)
         {
             // Continues from where NewCombinacion stopped instead of rewinding. The Definiciones
             // element must therefore come after the Palabras element in the file, with attributes
