@@ -428,7 +428,7 @@ public class GameScript : MonoBehaviour
                                         return;
                                     }
                                     //si es igual a la respuesta
-                                    if (Respuesta == Palabra) //
+                                    if (Respuesta == Palabra)
                                     {
                                         respuestaInstance.GetComponent<AudioSource>().Play();
                                         // Pauses the clock for the 0.5 s before Correcta loads the
@@ -467,7 +467,7 @@ public class GameScript : MonoBehaviour
                                             return;
                                         }
                                         //si es igual a la respuesta
-                                        if (Respuesta == Palabra) //
+                                        if (Respuesta == Palabra)
                                         {
                                             respuestaInstance.GetComponent<AudioSource>().Play();
                                             tiempo.GetComponent<ProgressiveTime>().Pausa = true;
